@@ -282,6 +282,7 @@ namespace PathTestOpt
 			}
 			// レジストリ要素の取得
 			string getValue = (string)this.PathTestReg.GetValue(RegName);
+			this.PathTestReg.Close();
 			return getValue;
 		}
 
@@ -305,11 +306,12 @@ namespace PathTestOpt
 			if(flag)
 			{
 				// Parsing as double rather than int lets a value above 2147483647 be reported as
-				// too large instead of being rejected as not a number.
+				// too large instead of being rejected as not a number. NumberStyles.None accepts
+				// digits only, so a sign or a decimal point is rejected as not a number.
 				try
 				{
 					// 最大値を超える場合はエラーとする
-					if(Convert.ToDouble(Text) > 2147483647)
+					if(Double.Parse(Text, System.Globalization.NumberStyles.None) > 2147483647)
 					{
 						MessageBox.Show("最大値を超えています。\n0 - 2147483647の範囲で指定してください。", "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 						flag = false;
@@ -317,7 +319,7 @@ namespace PathTestOpt
 				}
 				catch(Exception)
 				{
-					// Text that cannot be parsed as a number ends up here.
+					// Text that is not made of digits alone ends up here.
 					MessageBox.Show("数字以外は指定できません。", "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					flag = false;
 				}
@@ -332,6 +334,7 @@ namespace PathTestOpt
 			this.PathTestReg = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(this.Path);
 			// The value is stored as a string, the same type GetRegValue casts it back to.
 			this.PathTestReg.SetValue(RegName, RegValue);
+			this.PathTestReg.Close();
 		}
 
 		// プロパティを開いた時

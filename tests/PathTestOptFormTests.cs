@@ -130,6 +130,8 @@ namespace PathTestOpt.Tests
 		[InlineData("")]
 		[InlineData("abc")]
 		[InlineData("2147483648")]
+		[InlineData("-1")]
+		[InlineData("1.5")]
 		public void Ok_WithBadBox_ShowsOneMessage_SavesNothing_AndStaysOpen(string bad)
 		{
 			PathTestOptForm form = ShowForm();
