@@ -15,11 +15,6 @@ namespace PathTestOpt
 		private System.Windows.Forms.Label VersionLabel;
 		private System.Windows.Forms.Button OK_BUTTON;
 
-		/// <summary>
-		/// 必要なデザイナ変数です。
-		/// </summary>
-		private System.ComponentModel.Container components = null;
-
 		public AboutBox()
 		{
 			//
@@ -31,18 +26,6 @@ namespace PathTestOpt
 			AssemblyName name = typeof(AboutBox).Assembly.GetName();
 			this.ProductNameLabel.Text = name.Name;
 			this.VersionLabel.Text = "バージョン " + name.Version;
-		}
-
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		#region Windows フォーム デザイナで生成されたコード
