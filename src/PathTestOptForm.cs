@@ -311,7 +311,7 @@ namespace PathTestOpt
 				try
 				{
 					// 最大値を超える場合はエラーとする
-					if(Double.Parse(Text, System.Globalization.NumberStyles.None) > 2147483647)
+					if(Double.Parse(Text, System.Globalization.NumberStyles.None) > Int32.MaxValue)
 					{
 						MessageBox.Show("最大値を超えています。\n0 - 2147483647の範囲で指定してください。", "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 						flag = false;
